@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Configuration;
+using Rx.Common.CustomAttribute;
+using Rx.Common.Helper;
+using Rx.Common.Logging;
+using Rx.Data.Interfaces;
+using Rx.Entities;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Cors;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Authorization;
+
+namespace Jalrono.DashboardAPI.Controllers
+{
+    #region Claims
+
+    [Authorize]
+    #endregion
+    public class OrderController : BaseController
+    {
+        private readonly IOrderRepository _IOrderRepository;
+        private readonly IConfiguration _configuration;
+
+        public OrderController(IOrderRepository IOrderRepository, IConfiguration configuration)
+        {
+            _IOrderRepository = IOrderRepository;
+            _configuration = configuration;
+        }
+
+        [HttpGet("GetOrderList")]
+        [AllowAnonymous]
+        public async Task<List<AllOrderResponse>> GetOrderList(string alphabet, Guid companyID)
+        {
+
+            var OrderList = new List<AllOrderResponse>();
+            try
+            {
+                OrderList = _IOrderRepository.GetOrderList(alphabet, companyID);
+                foreach (var item in OrderList)
+                {
+                    foreach (var ss in item.product)
+                    {
+                        ss.LogoPath = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "\\" + ss.ProductLogo;
+                    }
+                }
+
+            }
+            catch (Exception e)
+            {
+                SerilogLogging.LogException("DashBoard_OrderController", "getOrderList", e);
+            }
+
+            return OrderList;
+        }
+
+        // invoice 
+
+        [HttpGet("GetInvoiceList")]
+        [AllowAnonymous]
+        public async Task<List<AllInvoiceList>> GetInvoiceList(string alphabet, Guid companyID)
+        {
+
+            var InvoiceList = new List<AllInvoiceList>();
+            try
+            {
+                InvoiceList = _IOrderRepository.GetInvoiceList(alphabet, companyID);
+
+            }
+            catch (Exception e)
+            {
+                SerilogLogging.LogException("DashBoard_OrderController", "GetInvoice", e);
+            }
+
+            return InvoiceList;
+        }
+
+
+    }
+}
