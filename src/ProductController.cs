@@ -8,11 +8,11 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
-using Rx.Common.Logging;
-using Rx.Data.Interfaces;
-using Rx.Entities;
-using static Rx.Entities.Base;
-using static Rx.Entities.ProductEntity;
+using Jalrono.Common.Logging;
+using Jalrono.Data.Interfaces;
+using Jalrono.Entities;
+using static Jalrono.Entities.Base;
+using static Jalrono.Entities.ProductEntity;
 
 namespace Jalrono.DashboardAPI.Controllers
 {

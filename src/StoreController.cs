@@ -1,10 +1,9 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
-using Rx.Common.Attributes;
-using Rx.Common.Logging;
-using Rx.Data.Interfaces;
-using Rx.Entities;
+using Jalrono.Common.Logging;
+using Jalrono.Data.Interfaces;
+using Jalrono.Entities;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

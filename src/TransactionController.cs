@@ -7,9 +7,9 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
-using Rx.Common.Logging;
-using Rx.Data.Interfaces;
-using Rx.Entities;
+using Jalrono.Common.Logging;
+using Jalrono.Data.Interfaces;
+using Jalrono.Entities;
 
 namespace Jalrono.DashboardAPI.Controllers
 {

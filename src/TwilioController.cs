@@ -1,9 +1,9 @@
 using System;
 using Microsoft.AspNetCore.Mvc;
-using Rx.Common.Logging;
-using Rx.Entities;
+using Jalrono.Common.Logging;
+using Jalrono.Entities;
 using Twilio.Exceptions;
-using Rx.Common.Helper;
+using Jalrono.Common.Helper;
 using Microsoft.Extensions.Configuration;
 using Microsoft.AspNetCore.Authorization;
 

@@ -1,0 +1,42 @@
+CREATE TABLE IF NOT EXISTS Industries (
+    IndustryID int PRIMARY KEY,
+    IndustryName text NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS NoOfEmployees (
+    NoOfEmployeeID int PRIMARY KEY,
+    NoOfEmployee text NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS Companies (
+    CompanyID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    CompanyName text NOT NULL,
+    IndustryID int REFERENCES Industries,
+    NoOfEmployeeID int REFERENCES NoOfEmployees,
+    PhoneNumber text,
+    IsActive boolean NOT NULL DEFAULT true,
+    CreatedDate timestamp NOT NULL DEFAULT now(),
+    ModifiedBy uuid,
+    ModifiedDate timestamp
+);
+
+CREATE TABLE IF NOT EXISTS Users (
+    UserID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    CompanyID uuid REFERENCES Companies,
+    FirstName text NOT NULL,
+    LastName text,
+    EmailID text NOT NULL UNIQUE,
+    PhoneNumber text,
+    Password text,
+    EmailTempKey uuid,
+    IsActive boolean NOT NULL DEFAULT true,
+    CreatedDate timestamp NOT NULL DEFAULT now()
+);
+
+INSERT INTO Industries VALUES
+    (1, 'Information Technology'), (2, 'Healthcare'), (3, 'Retail'), (4, 'Finance'), (5, 'Manufacturing'), (6, 'Other')
+ON CONFLICT DO NOTHING;
+
+INSERT INTO NoOfEmployees VALUES
+    (1, '1-10'), (2, '11-50'), (3, '51-200'), (4, '201-500'), (5, '501+')
+ON CONFLICT DO NOTHING;
