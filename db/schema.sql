@@ -40,3 +40,32 @@ ON CONFLICT DO NOTHING;
 INSERT INTO NoOfEmployees VALUES
     (1, '1-10'), (2, '11-50'), (3, '51-200'), (4, '201-500'), (5, '501+')
 ON CONFLICT DO NOTHING;
+
+CREATE TABLE IF NOT EXISTS Categories (
+    CategoryID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    CategoryName text NOT NULL,
+    IsActive boolean NOT NULL DEFAULT true,
+    CreatedBy uuid,
+    ModifiedBy uuid
+);
+
+CREATE TABLE IF NOT EXISTS Products (
+    ProductID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    CategoryID uuid NOT NULL REFERENCES Categories,
+    ProductName text NOT NULL,
+    ProductLogoName_Small text,
+    ProductLogoName_Big text,
+    IsActive boolean NOT NULL DEFAULT true,
+    CreatedBy uuid,
+    ModifiedBy uuid
+);
+
+CREATE TABLE IF NOT EXISTS SubProducts (
+    SubProductID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    ProductID uuid NOT NULL REFERENCES Products,
+    SubProductName text NOT NULL,
+    Amount numeric(12, 2) NOT NULL DEFAULT 0,
+    IsActive boolean NOT NULL DEFAULT true,
+    CreatedBy uuid,
+    ModifiedBy uuid
+);

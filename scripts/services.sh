@@ -6,12 +6,12 @@ cd "$(dirname "$0")/.."
 if [ ! -x /usr/lib/postgresql/15/bin/postgres ]; then
     apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql-15
 fi
-pg_ctlcluster 15 main start 2>/dev/null || pg_ctlcluster 15 main status >/dev/null
+pg_ctlcluster 15 main start >/dev/null 2>&1 || pg_ctlcluster 15 main status >/dev/null
 runuser -u postgres -- psql -tAc "SELECT 1 FROM pg_roles WHERE rolname = 'jalrono'" | grep -q 1 \
     || runuser -u postgres -- psql -c "CREATE ROLE jalrono LOGIN PASSWORD 'jalrono'"
 runuser -u postgres -- psql -tAc "SELECT 1 FROM pg_database WHERE datname = 'jalrono'" | grep -q 1 \
     || runuser -u postgres -- psql -c "CREATE DATABASE jalrono OWNER jalrono"
-PGPASSWORD=jalrono psql -q -h localhost -U jalrono -d jalrono -v ON_ERROR_STOP=1 -f db/schema.sql
+PGPASSWORD=jalrono PGOPTIONS=--client-min-messages=warning psql -q -h localhost -U jalrono -d jalrono -v ON_ERROR_STOP=1 -f db/schema.sql
 
 if ! curl -sf "http://127.0.0.1:5100/token?userId=$(cat /proc/sys/kernel/random/uuid)" >/dev/null; then
     mkdir -p stubs/kept
