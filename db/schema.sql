@@ -69,3 +69,61 @@ CREATE TABLE IF NOT EXISTS SubProducts (
     CreatedBy uuid,
     ModifiedBy uuid
 );
+
+CREATE TABLE IF NOT EXISTS Stores (
+    StoreID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    StoreName text NOT NULL,
+    Address text,
+    Latitude numeric(9, 6),
+    Longitude numeric(9, 6),
+    IsActive boolean NOT NULL DEFAULT true,
+    CreatedBy uuid,
+    ModifiedBy uuid,
+    CreatedDate timestamp NOT NULL DEFAULT now()
+);
+
+CREATE TABLE IF NOT EXISTS Banners (
+    BannerID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    StoreID uuid NOT NULL REFERENCES Stores,
+    IsActive boolean NOT NULL DEFAULT true
+);
+
+CREATE TABLE IF NOT EXISTS QRScans (
+    QRScanID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    UserID uuid NOT NULL REFERENCES Users,
+    StoreID uuid NOT NULL REFERENCES Stores,
+    ScanDate timestamp NOT NULL DEFAULT now()
+);
+
+CREATE TABLE IF NOT EXISTS Orders (
+    OrderID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    CompanyID uuid NOT NULL REFERENCES Companies,
+    UserID uuid NOT NULL REFERENCES Users,
+    OrderDate timestamp NOT NULL DEFAULT now(),
+    TotalAmount numeric(12, 2) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS OrderProducts (
+    OrderID uuid NOT NULL REFERENCES Orders,
+    ProductID uuid NOT NULL REFERENCES Products,
+    Quantity int NOT NULL DEFAULT 1,
+    Amount numeric(12, 2) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS Invoices (
+    InvoiceID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    CompanyID uuid NOT NULL REFERENCES Companies,
+    UserID uuid NOT NULL REFERENCES Users,
+    InvoiceNumber text NOT NULL,
+    InvoiceDate timestamp NOT NULL DEFAULT now(),
+    Amount numeric(12, 2) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS Transactions (
+    TransactionID uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    UserID uuid NOT NULL REFERENCES Users,
+    ProductID uuid NOT NULL REFERENCES Products,
+    SubProductID uuid NOT NULL REFERENCES SubProducts,
+    Amount numeric(12, 2) NOT NULL,
+    TransactionDate timestamp NOT NULL DEFAULT now()
+);

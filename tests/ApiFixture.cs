@@ -29,6 +29,11 @@ namespace Jalrono.DashboardAPI.Tests
             return client;
         }
 
+        public static async Task<T> Post<T>(HttpClient client, string url, object body)
+        {
+            return await (await client.PostAsJsonAsync(url, body)).Content.ReadFromJsonAsync<T>();
+        }
+
         public NpgsqlConnection Database()
         {
             return Services.GetRequiredService<NpgsqlDataSource>().OpenConnection();
@@ -41,8 +46,7 @@ namespace Jalrono.DashboardAPI.Tests
                 CompanyName = companyName, IndustryID = 1, NoOfEmployeeID = 1, FirstName = firstName, LastName = "Test",
                 EmailID = email ?? $"{Guid.NewGuid():N}@example.test", PhoneNumber = "+15550001", Password = "secret"
             };
-            var response = await CreateClient().PostAsJsonAsync("/api/Organisation/AddCompanywithPrimaryUser", request);
-            return await response.Content.ReadFromJsonAsync<SignUpResponse>();
+            return await Post<SignUpResponse>(CreateClient(), "/api/Organisation/AddCompanywithPrimaryUser", request);
         }
     }
 

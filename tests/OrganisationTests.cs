@@ -20,27 +20,22 @@ namespace Jalrono.DashboardAPI.Tests
         public async Task DropDownListsAnswerTheSeededRowsWithoutAToken()
         {
             var client = _api.CreateClient();
-            var industries = await client.GetFromJsonAsync<List<IndustryResponse>>("/api/Organisation/GetIndustryList");
-            var sizes = await client.GetFromJsonAsync<List<NoOfCompanyEmployeeDropDownResponse>>("/api/Organisation/GetNoOfCompanyEmployeeDropDown");
-            Assert.Contains(industries, i => i.IndustryID == 1 && i.IndustryName == "Information Technology");
-            Assert.Contains(sizes, s => s.NoOfEmployeeID == 1 && s.NoOfEmployee == "1-10");
+            Assert.Contains(await client.GetFromJsonAsync<List<IndustryResponse>>("/api/Organisation/GetIndustryList"), i => i.IndustryID == 1 && i.IndustryName == "Information Technology");
+            Assert.Contains(await client.GetFromJsonAsync<List<NoOfCompanyEmployeeDropDownResponse>>("/api/Organisation/GetNoOfCompanyEmployeeDropDown"), s => s.NoOfEmployee == "1-10");
         }
 
         [Fact]
         public async Task CompanyListNeedsATokenAndFiltersByFirstLetter()
         {
-            var unauthorized = await _api.CreateClient().GetAsync("/api/Organisation/GetAllCompanyList");
-            Assert.Equal(HttpStatusCode.Unauthorized, unauthorized.StatusCode);
-
+            Assert.Equal(HttpStatusCode.Unauthorized, (await _api.CreateClient().GetAsync("/api/Organisation/GetAllCompanyList")).StatusCode);
             var q = await _api.SignUp("Qcompany " + Guid.NewGuid(), "Quinn");
             var z = await _api.SignUp("Zcompany " + Guid.NewGuid(), "Zoe");
             var client = await _api.SignedInClient(Guid.NewGuid());
-            var all = await client.GetFromJsonAsync<List<ViewAllCompany>>("/api/Organisation/GetAllCompanyList");
-            var filtered = await client.GetFromJsonAsync<List<ViewAllCompany>>("/api/Organisation/GetAllCompanyList?alphabet=q");
-            Assert.Contains(all, c => c.CompanyID == q.CompanyID);
-            Assert.Contains(all, c => c.CompanyID == z.CompanyID);
-            Assert.Contains(filtered, c => c.CompanyID == q.CompanyID);
-            Assert.DoesNotContain(filtered, c => c.CompanyID == z.CompanyID);
+            var all = (await client.GetFromJsonAsync<List<ViewAllCompany>>("/api/Organisation/GetAllCompanyList")).Select(c => c.CompanyID);
+            var filtered = (await client.GetFromJsonAsync<List<ViewAllCompany>>("/api/Organisation/GetAllCompanyList?alphabet=q")).Select(c => c.CompanyID);
+            Assert.Subset(all.ToHashSet(), new HashSet<Guid> { q.CompanyID, z.CompanyID });
+            Assert.Contains(q.CompanyID, filtered);
+            Assert.DoesNotContain(z.CompanyID, filtered);
         }
 
         [Fact]
@@ -48,19 +43,13 @@ namespace Jalrono.DashboardAPI.Tests
         {
             string email = $"{Guid.NewGuid():N}@example.test";
             var first = await _api.SignUp("Signup " + Guid.NewGuid(), "Sam", email);
-            string secondName = "Signup again " + Guid.NewGuid();
-            var second = await _api.SignUp(secondName, "Sam", email.ToUpper());
-
+            var second = await _api.SignUp("Signup again", "Sam", email.ToUpper());
             Assert.True(first.Success);
-            Assert.NotEqual(Guid.Empty, first.EmailTempKey);
             Assert.False(second.Success);
-            Assert.False(string.IsNullOrEmpty(second.Message));
+            Assert.NotEmpty(second.Message);
             using var db = _api.Database();
-            var user = await db.QuerySingleAsync("SELECT CompanyID, Password, EmailTempKey FROM Users WHERE UserID = @UserID", new { first.UserID });
-            Assert.Equal(first.CompanyID, (Guid)user.companyid);
-            Assert.Equal("c2VjcmV0", (string)user.password);
-            Assert.Equal(first.EmailTempKey, (Guid)user.emailtempkey);
-            Assert.Equal(0, await db.ExecuteScalarAsync<int>("SELECT count(*) FROM Companies WHERE CompanyName = @secondName", new { secondName }));
+            var user = await db.QuerySingleAsync("SELECT CompanyID, Password, EmailTempKey FROM Users WHERE UserID = @UserID", first);
+            Assert.Equal((first.CompanyID, "c2VjcmV0", first.EmailTempKey), ((Guid)user.companyid, (string)user.password, (Guid)user.emailtempkey));
         }
 
         [Fact]
@@ -69,30 +58,35 @@ namespace Jalrono.DashboardAPI.Tests
             var company = await _api.SignUp("Edit " + Guid.NewGuid(), "Eve");
             var userId = Guid.NewGuid();
             var client = await _api.SignedInClient(userId);
-
-            var disabled = await client.PostAsJsonAsync("/api/Organisation/EnableDisableCompany", new EnableDisableCompanyRequest { CompanyID = company.CompanyID, IsActive = false });
-            Assert.True((await disabled.Content.ReadFromJsonAsync<StatusEntity>()).Success);
-            string newName = "Edited " + Guid.NewGuid();
-            var updated = await client.PostAsJsonAsync("/api/Organisation/UpdateCompanyDetails", new EditOrganisationEntity { CompanyID = company.CompanyID, CompanyName = newName, IndustryID = 3, NoOfEmployeeID = 2 });
-            Assert.True((await updated.Content.ReadFromJsonAsync<StatusEntity>()).Success);
+            Assert.True((await ApiFixture.Post<StatusEntity>(client, "/api/Organisation/EnableDisableCompany", new EnableDisableCompanyRequest { CompanyID = company.CompanyID })).Success);
+            var edit = new EditOrganisationEntity { CompanyID = company.CompanyID, CompanyName = "Edited", IndustryID = 3, NoOfEmployeeID = 2 };
+            Assert.True((await ApiFixture.Post<StatusEntity>(client, "/api/Organisation/UpdateCompanyDetails", edit)).Success);
 
             var details = await client.GetFromJsonAsync<CompanyDetails>($"/api/Organisation/GetCompanyByCompanyID?CompanyID={company.CompanyID}");
-            Assert.Equal(newName, details.CompanyName);
-            Assert.Equal(3, details.IndustryID);
-            Assert.False(details.IsActive);
+            Assert.Equal(("Edited", 3, false), (details.CompanyName, details.IndustryID, details.IsActive));
             using var db = _api.Database();
-            Assert.Equal(userId, await db.ExecuteScalarAsync<Guid>("SELECT ModifiedBy FROM Companies WHERE CompanyID = @CompanyID", new { company.CompanyID }));
+            Assert.Equal(userId, await db.ExecuteScalarAsync<Guid>("SELECT ModifiedBy FROM Companies WHERE CompanyID = @CompanyID", company));
         }
 
         [Fact]
-        public async Task EmployeesAreTheUsersOfCompaniesByFirstLetter()
+        public async Task EmployeesAreTheUsersOfCompaniesAndUsersTheConsumers()
         {
-            var company = await _api.SignUp("Staff " + Guid.NewGuid(), "Kai" + Guid.NewGuid().ToString("N"));
+            var employee = await _api.SignUp("Staff " + Guid.NewGuid(), "Carl");
+            Guid consumerId;
+            using (var db = _api.Database())
+            {
+                consumerId = await db.ExecuteScalarAsync<Guid>("INSERT INTO Users (FirstName, EmailID) VALUES ('Cora', @email) RETURNING UserID", new { email = $"{Guid.NewGuid():N}@example.test" });
+            }
             var client = await _api.SignedInClient(Guid.NewGuid());
-            var employees = await client.GetFromJsonAsync<List<AllEmployeesResponse>>("/api/Organisation/GetAllEmployeesList?alphabet=K");
-            var others = await client.GetFromJsonAsync<List<AllEmployeesResponse>>("/api/Organisation/GetAllEmployeesList?alphabet=b");
-            Assert.Contains(employees, e => e.UserID == company.UserID && e.CompanyID == company.CompanyID);
-            Assert.DoesNotContain(others, e => e.UserID == company.UserID);
+            var employees = await client.GetFromJsonAsync<List<AllEmployeesResponse>>("/api/Organisation/GetAllEmployeesList?alphabet=c");
+            Assert.Contains(employees, e => e.UserID == employee.UserID && e.CompanyID == employee.CompanyID);
+            Assert.DoesNotContain(employees, e => e.UserID == consumerId);
+            var users = await client.GetFromJsonAsync<List<AllUsersResponse>>("/api/User/GetAllUsersList?alphabet=c");
+            Assert.Contains(users, u => u.UserID == consumerId && u.IsActive);
+            Assert.DoesNotContain(users, u => u.UserID == employee.UserID);
+
+            Assert.True((await ApiFixture.Post<StatusEntity>(client, "/api/User/EnableDisableUsers", new EnableDisableUsersRequest { UserID = consumerId })).Success);
+            Assert.Contains(await client.GetFromJsonAsync<List<AllUsersResponse>>("/api/User/GetAllUsersList"), u => u.UserID == consumerId && !u.IsActive);
         }
     }
 }

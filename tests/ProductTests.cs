@@ -18,10 +18,9 @@ namespace Jalrono.DashboardAPI.Tests
             _api = api;
         }
 
-        private async Task<CategoryResponse> AddCategory(HttpClient client, CategoryRequest request)
+        private static Task<CategoryResponse> AddCategory(HttpClient client, CategoryRequest request)
         {
-            var response = await client.PostAsJsonAsync("/api/Product/AddandUpdateCategory", request);
-            return await response.Content.ReadFromJsonAsync<CategoryResponse>();
+            return ApiFixture.Post<CategoryResponse>(client, "/api/Product/AddandUpdateCategory", request);
         }
 
         [Fact]
@@ -53,7 +52,7 @@ namespace Jalrono.DashboardAPI.Tests
                 new AddProduct { CategoryID = category.CategoryID, ProductName = "Gift card", ProductLogoName_Small = "gift_s.png", ProductLogoName_Big = "gift_b.png" },
                 new AddProduct { CategoryID = category.CategoryID, ProductName = "Travel card" }
             } };
-            var added = await (await client.PostAsJsonAsync("/api/Product/AddMultipleProducts", products)).Content.ReadFromJsonAsync<StatusEntity<AddProduct>>();
+            var added = await ApiFixture.Post<StatusEntity<AddProduct>>(client, "/api/Product/AddMultipleProducts", products);
             Assert.True(added.Success);
             Guid gift = added.Data[0].ProductID, travel = added.Data[1].ProductID;
 
@@ -63,7 +62,7 @@ namespace Jalrono.DashboardAPI.Tests
             Assert.Equal(new[] { travel }, (await client.GetFromJsonAsync<List<GetProductListResponse>>(byCategory + gift)).Select(p => p.ProductID));
 
             var edit = new EditProductRequest { ProductID = travel, CategoryID = category.CategoryID, ProductName = "Air card" };
-            Assert.True((await (await client.PostAsJsonAsync("/api/Product/EditProduct", edit)).Content.ReadFromJsonAsync<StatusEntity>()).Success);
+            Assert.True((await ApiFixture.Post<StatusEntity>(client, "/api/Product/EditProduct", edit)).Success);
             await client.PostAsJsonAsync("/api/Product/EnableDisableProduct", new EnableDisableItemsRequest { ID = gift, IsActive = false });
             Assert.DoesNotContain(await client.GetFromJsonAsync<List<GetProductListResponse>>(byCategory + Guid.Empty), p => p.ProductID == gift);
             var all = await client.GetFromJsonAsync<List<GetProductListResponse>>($"/api/Product/GetProductListByAll?categoryId={category.CategoryID}");
@@ -76,10 +75,10 @@ namespace Jalrono.DashboardAPI.Tests
             var client = await _api.SignedInClient(_userId);
             var category = await AddCategory(client, new CategoryRequest { CategoryName = "Vouchers" });
             var products = new AddProductList { Products = new List<AddProduct> { new AddProduct { CategoryID = category.CategoryID, ProductName = "Voucher" } } };
-            Guid productId = (await (await client.PostAsJsonAsync("/api/Product/AddMultipleProducts", products)).Content.ReadFromJsonAsync<StatusEntity<AddProduct>>()).Data[0].ProductID;
+            Guid productId = (await ApiFixture.Post<StatusEntity<AddProduct>>(client, "/api/Product/AddMultipleProducts", products)).Data[0].ProductID;
 
             var subProducts = new AddSubProductList { SubProducts = new List<AddSubProduct> { new AddSubProduct { ProductID = productId, SubProductName = "Ten", Amount = 10 } } };
-            Assert.True((await (await client.PostAsJsonAsync("/api/Product/AddSubProducts", subProducts)).Content.ReadFromJsonAsync<StatusEntity>()).Success);
+            Assert.True((await ApiFixture.Post<StatusEntity>(client, "/api/Product/AddSubProducts", subProducts)).Success);
             string subProductUrl = $"/api/Product/GetSubProduct?ProductID={productId}";
             var subProduct = Assert.Single(await client.GetFromJsonAsync<List<GetSubProductListResponse>>(subProductUrl));
 
