@@ -1,5 +1,6 @@
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
+using System.Text.Json;
 using Jalrono.Entities;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
@@ -32,6 +33,11 @@ namespace Jalrono.DashboardAPI.Tests
         public static async Task<T> Post<T>(HttpClient client, string url, object body)
         {
             return await (await client.PostAsJsonAsync(url, body)).Content.ReadFromJsonAsync<T>();
+        }
+
+        public static List<JsonElement> Kept(string file)
+        {
+            return File.ReadLines(Path.Combine(Root, "stubs/kept", file)).Select(line => JsonDocument.Parse(line).RootElement).ToList();
         }
 
         public NpgsqlConnection Database()

@@ -47,6 +47,8 @@ namespace Jalrono.DashboardAPI.Tests
             Assert.True(first.Success);
             Assert.False(second.Success);
             Assert.NotEmpty(second.Message);
+            var mail = ApiFixture.Kept("mail.jsonl").Single(m => m.GetProperty("personalizations")[0].GetProperty("to")[0].GetProperty("email").GetString() == email);
+            Assert.Contains("http://127.0.0.1:5000/verify?key=" + first.EmailTempKey, mail.GetProperty("content")[0].GetProperty("value").GetString());
             using var db = _api.Database();
             var user = await db.QuerySingleAsync("SELECT CompanyID, Password, EmailTempKey FROM Users WHERE UserID = @UserID", first);
             Assert.Equal((first.CompanyID, "c2VjcmV0", first.EmailTempKey), ((Guid)user.companyid, (string)user.password, (Guid)user.emailtempkey));
