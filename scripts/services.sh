@@ -13,12 +13,13 @@ runuser -u postgres -- psql -tAc "SELECT 1 FROM pg_database WHERE datname = 'jal
     || runuser -u postgres -- psql -c "CREATE DATABASE jalrono OWNER jalrono"
 PGPASSWORD=jalrono PGOPTIONS=--client-min-messages=warning psql -q -h localhost -U jalrono -d jalrono -v ON_ERROR_STOP=1 -f db/schema.sql
 
-if ! curl -sf "http://127.0.0.1:5100/token?userId=$(cat /proc/sys/kernel/random/uuid)" >/dev/null; then
+stubs_up() { curl -sf "http://127.0.0.1:5100/token?userId=$(cat /proc/sys/kernel/random/uuid)" >/dev/null; }
+if ! stubs_up; then
     mkdir -p stubs/kept
     dotnet build stubs -v q -nologo >/dev/null
     (cd stubs && exec nohup dotnet run --no-build --urls http://127.0.0.1:5100 >kept/stubs.log 2>&1 </dev/null) &
     for _ in $(seq 60); do
-        curl -sf "http://127.0.0.1:5100/token?userId=$(cat /proc/sys/kernel/random/uuid)" >/dev/null && exit 0
+        stubs_up && exit 0
         sleep 1
     done
     echo "stand-ins did not start" >&2

@@ -12,12 +12,14 @@ namespace Jalrono.Common.Helper
 {
     public static class TwilioSms
     {
+        private static System.Net.Http.HttpClient _httpClient;
+
         public static string BaseUrl { get; set; }
 
         public static StatusEntity SendSms(SendSmsEntity sendSmsEntity)
         {
-            var httpClient = string.IsNullOrEmpty(BaseUrl) ? new System.Net.Http.HttpClient() : new System.Net.Http.HttpClient(new BaseUrlHandler());
-            var client = new TwilioRestClient(sendSmsEntity.AccountSid, sendSmsEntity.AuthToken, httpClient: new SystemNetHttpClient(httpClient));
+            _httpClient ??= string.IsNullOrEmpty(BaseUrl) ? new System.Net.Http.HttpClient() : new System.Net.Http.HttpClient(new BaseUrlHandler());
+            var client = new TwilioRestClient(sendSmsEntity.AccountSid, sendSmsEntity.AuthToken, httpClient: new SystemNetHttpClient(_httpClient));
             var message = MessageResource.Create(to: new PhoneNumber(sendSmsEntity.ToNumber), from: new PhoneNumber(sendSmsEntity.From), body: sendSmsEntity.Message, client: client);
             return new StatusEntity(true, message.Sid);
         }
