@@ -29,7 +29,6 @@ namespace Jalrono.DashboardAPI.Controllers
         }
 
         [HttpGet("GetOrderList")]
-        [AllowAnonymous]
         public async Task<List<AllOrderResponse>> GetOrderList(string alphabet, Guid companyID)
         {
 
@@ -41,7 +40,7 @@ namespace Jalrono.DashboardAPI.Controllers
                 {
                     foreach (var ss in item.product)
                     {
-                        ss.LogoPath = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "\\" + ss.ProductLogo;
+                        ss.LogoPath = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "/" + ss.ProductLogo;
                     }
                 }
 
@@ -49,6 +48,7 @@ namespace Jalrono.DashboardAPI.Controllers
             catch (Exception e)
             {
                 SerilogLogging.LogException("DashBoard_OrderController", "getOrderList", e);
+                throw e;
             }
 
             return OrderList;
@@ -57,7 +57,6 @@ namespace Jalrono.DashboardAPI.Controllers
         // invoice 
 
         [HttpGet("GetInvoiceList")]
-        [AllowAnonymous]
         public async Task<List<AllInvoiceList>> GetInvoiceList(string alphabet, Guid companyID)
         {
 
@@ -70,6 +69,7 @@ namespace Jalrono.DashboardAPI.Controllers
             catch (Exception e)
             {
                 SerilogLogging.LogException("DashBoard_OrderController", "GetInvoice", e);
+                throw e;
             }
 
             return InvoiceList;

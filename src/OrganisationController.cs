@@ -40,6 +40,7 @@ namespace Jalrono.DashboardAPI.Controllers
             catch (Exception ex)
             {
                 SerilogLogging.LogException("Organisation", "[Organisation].[AllCompanyList]", ex);
+                throw ex;
             }
             return response;
         }
@@ -60,6 +61,7 @@ namespace Jalrono.DashboardAPI.Controllers
             catch (Exception ex)
             {
                 SerilogLogging.LogException("Organisation", "GetCompanyByCompanyID", ex);
+                throw ex;
             }
             return response;
         }
@@ -184,7 +186,6 @@ namespace Jalrono.DashboardAPI.Controllers
         /// <param name="editOrganisationEntity"></param>
         /// <returns></returns>
         [HttpPost("UpdateCompanyDetails")]
-        [AllowAnonymous]
         public async Task<StatusEntity> UpdateCompanyDetails(EditOrganisationEntity editOrganisationEntity)
         {
             StatusEntity status = new StatusEntity(false, "");

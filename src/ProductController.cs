@@ -183,8 +183,8 @@ namespace Jalrono.DashboardAPI.Controllers
 
                 foreach (var val in lResponse)
                 {
-                    val.ProductLogoPath_Small = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "\\" + val.ProductLogoName_Small;
-                    val.ProductLogoPath_Big = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "\\" + val.ProductLogoName_Big;
+                    val.ProductLogoPath_Small = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "/" + val.ProductLogoName_Small;
+                    val.ProductLogoPath_Big = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "/" + val.ProductLogoName_Big;
 
                 }
             }
@@ -272,8 +272,8 @@ namespace Jalrono.DashboardAPI.Controllers
 
                 foreach (var val in lResponse)
                 {
-                    val.ProductLogoPath_Small = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "\\" + val.ProductLogoName_Small;
-                    val.ProductLogoPath_Big = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "\\" + val.ProductLogoName_Big;
+                    val.ProductLogoPath_Small = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "/" + val.ProductLogoName_Small;
+                    val.ProductLogoPath_Big = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "/" + val.ProductLogoName_Big;
 
                 }
             }
@@ -309,7 +309,12 @@ namespace Jalrono.DashboardAPI.Controllers
                 if (file.Length > 0)
                 {
                     var extension = Path.GetExtension(Path.Combine(filepath, file.FileName));  // If you need file type
-                    var extname = imageType + "_" + DateTime.Now.Day + DateTime.Now.Month + DateTime.Now.Year + DateTime.Now.Hour + DateTime.Now.Minute + DateTime.Now.Second + extension;
+                    if (Array.IndexOf(new[] { ".png", ".jpg", ".jpeg", ".gif", ".bmp", ".webp" }, extension.ToLowerInvariant()) < 0)
+                    {
+                        status.Message = "Only image files can be uploaded";
+                        return status;
+                    }
+                    var extname = imageType + "_" + Guid.NewGuid().ToString("N") + extension;
 
                     var imagepath = Path.Combine(PharmacyImageFolderPath, extname);
                     using (FileStream fs = new FileStream(imagepath, FileMode.Create))
@@ -390,7 +395,6 @@ namespace Jalrono.DashboardAPI.Controllers
         /// <response code="500">Error in execution. Check error section</response>
         [HttpPost]
         [Route("AddSubProducts")]
-        [AllowAnonymous]
         public async Task<StatusEntity> AddSubProducts([FromBody] AddSubProductList subproduct)
         {
             List<AddSubProduct> lrequest = new List<AddSubProduct>();
@@ -407,6 +411,7 @@ namespace Jalrono.DashboardAPI.Controllers
             catch (Exception ex)
             {
                 SerilogLogging.LogException("Dashboard_ProductController", "AddSubProducts", ex);
+                throw ex;
             }
             return status;
         }
@@ -420,7 +425,6 @@ namespace Jalrono.DashboardAPI.Controllers
         /// <response code="500">Error in execution. Check error section</response>
         [HttpPost]
         [Route("EditSubProduct")]
-        [AllowAnonymous]
         public async Task<StatusEntity> EditSubProduct([FromBody] EditSubProductRequest request)
         {
             StatusEntity status = new StatusEntity(false, "");

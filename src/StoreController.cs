@@ -95,6 +95,7 @@ namespace Jalrono.DashboardAPI.Controllers
             catch (System.Exception e)
             {
                 SerilogLogging.LogException("DashBoardStoreController", "GetAllStoreLocation", e);
+                throw e;
             }
             return store;
 
@@ -111,6 +112,7 @@ namespace Jalrono.DashboardAPI.Controllers
             catch (System.Exception e)
             {
                 SerilogLogging.LogException("DashBoardStoreController", "GetStoreLocationByStoreID", e);
+                throw e;
             }
             return store;
 

@@ -55,8 +55,8 @@ namespace Jalrono.DashboardAPI.Controllers
 
                 foreach (var val in response)
                 {
-                    val.Logo_Small = Path.Combine(MyHttpContext.AppBaseUrl, _configuration.GetValue<string>("Images:PharmacyImageFolder")) + "\\" + val.Logo_Small;
-                    val.Logo_Big = Path.Combine(MyHttpContext.AppBaseUrl, _configuration.GetValue<string>("Images:PharmacyImageFolder")) + "\\" + val.Logo_Big;
+                    val.Logo_Small = MyHttpContext.AppBaseUrl + "/" + _configuration.GetValue<string>("Images:PharmacyImageFolder") + "/" + val.Logo_Small;
+                    val.Logo_Big = MyHttpContext.AppBaseUrl + "/" + _configuration.GetValue<string>("Images:PharmacyImageFolder") + "/" + val.Logo_Big;
 
                 }
 

@@ -23,7 +23,6 @@ namespace Jalrono.DashboardAPI.Controllers
         }
 
         [HttpPost("SendSms")]
-        [AllowAnonymous]
         public StatusEntity SendSms(SendSmsEntity sendSmsEntity)
         {
             var result = new StatusEntity(false);

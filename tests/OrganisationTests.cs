@@ -25,9 +25,13 @@ namespace Jalrono.DashboardAPI.Tests
         }
 
         [Fact]
-        public async Task CompanyListNeedsATokenAndFiltersByFirstLetter()
+        public async Task JobsNeedATokenAndCompanyListFiltersByFirstLetter()
         {
-            Assert.Equal(HttpStatusCode.Unauthorized, (await _api.CreateClient().GetAsync("/api/Organisation/GetAllCompanyList")).StatusCode);
+            foreach (var job in new[] { "Organisation/GetAllCompanyList", "Organisation/UpdateCompanyDetails", "Order/GetOrderList", "Order/GetInvoiceList", "Product/AddSubProducts", "Product/EditSubProduct", "Twilio/SendSms" })
+            {
+                var request = new HttpRequestMessage(job.Contains("/Get") ? HttpMethod.Get : HttpMethod.Post, "/api/" + job);
+                Assert.Equal(HttpStatusCode.Unauthorized, (await _api.CreateClient().SendAsync(request)).StatusCode);
+            }
             var q = await _api.SignUp("Qcompany " + Guid.NewGuid(), "Quinn");
             var z = await _api.SignUp("Zcompany " + Guid.NewGuid(), "Zoe");
             var client = await _api.SignedInClient(Guid.NewGuid());

@@ -58,7 +58,7 @@ namespace Jalrono.DashboardAPI.Tests
 
             string byCategory = $"/api/Product/GetProductListByCategoryID?categoryId={category.CategoryID}&excludeProductID=";
             var listed = await client.GetFromJsonAsync<List<GetProductListResponse>>(byCategory + Guid.Empty);
-            Assert.Equal("http://127.0.0.1:5000/ProductImages\\gift_s.png", listed.Single(p => p.ProductID == gift).ProductLogoPath_Small);
+            Assert.Equal("http://127.0.0.1:5000/ProductImages/gift_s.png", listed.Single(p => p.ProductID == gift).ProductLogoPath_Small);
             Assert.Equal(new[] { travel }, (await client.GetFromJsonAsync<List<GetProductListResponse>>(byCategory + gift)).Select(p => p.ProductID));
 
             var edit = new EditProductRequest { ProductID = travel, CategoryID = category.CategoryID, ProductName = "Air card" };
@@ -89,13 +89,19 @@ namespace Jalrono.DashboardAPI.Tests
         }
 
         [Fact]
-        public async Task AnUploadedImageIsWrittenToTheProductImagesFolder()
+        public async Task EachUploadedImageIsWrittenToTheProductImagesFolderAndOtherFilesAreRefused()
         {
             var client = await _api.SignedInClient(_userId);
-            var form = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 1, 2, 3 }), "file", "logo.png" } };
-            var status = await (await client.PostAsync("/api/Product/UploadProductImage", form)).Content.ReadFromJsonAsync<StatusEntity>();
+            async Task<StatusEntity> Upload(string name)
+            {
+                var form = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 1, 2, 3 }), "file", name } };
+                return await (await client.PostAsync("/api/Product/UploadProductImage", form)).Content.ReadFromJsonAsync<StatusEntity>();
+            }
+            var status = await Upload("logo.png");
             Assert.True(status.Success);
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(ApiFixture.Root, "src/ProductImages", status.Message)));
+            Assert.NotEqual(status.Message, (await Upload("logo.png")).Message);
+            Assert.False((await Upload("logo.sh")).Success);
         }
     }
 }

@@ -57,11 +57,11 @@ namespace Jalrono.DashboardAPI.Tests
                     INSERT INTO OrderProducts (OrderID, ProductID, Quantity, Amount) VALUES (@OrderID, @ProductID, 2, 50);
                     INSERT INTO Invoices (CompanyID, UserID, InvoiceNumber, Amount) VALUES (@CompanyID, @UserID, 'INV-1', 50), (@CompanyID, @BobID, 'INV-2', 20), (@OtherCompanyID, @OtherUserID, 'INV-3', 10)", ids);
             }
-            var client = _api.CreateClient();
+            var client = await _api.SignedInClient(Guid.NewGuid());
 
             var order = Assert.Single(await client.GetFromJsonAsync<List<AllOrderResponse>>($"/api/Order/GetOrderList?alphabet=o&companyID={company.CompanyID}"));
             var product = Assert.Single(order.product);
-            Assert.Equal((ids.OrderID, "Gift card", 2, "http://127.0.0.1:5000/ProductImages\\gift.png"), (order.OrderID, product.ProductName, product.Quantity, product.LogoPath));
+            Assert.Equal((ids.OrderID, "Gift card", 2, "http://127.0.0.1:5000/ProductImages/gift.png"), (order.OrderID, product.ProductName, product.Quantity, product.LogoPath));
             Assert.Equal(2, (await client.GetFromJsonAsync<List<AllOrderResponse>>($"/api/Order/GetOrderList?companyID={company.CompanyID}")).Count);
             var invoice = Assert.Single(await client.GetFromJsonAsync<List<AllInvoiceList>>($"/api/Order/GetInvoiceList?alphabet=B&companyID={company.CompanyID}"));
             Assert.Equal(("INV-2", 20m), (invoice.InvoiceNumber, invoice.Amount));
@@ -82,7 +82,7 @@ namespace Jalrono.DashboardAPI.Tests
             var client = await _api.SignedInClient(Guid.NewGuid());
 
             var card = Assert.Single(await client.GetFromJsonAsync<List<ViewAllCardsAdminResponse>>("/api/Transaction/ViewAllCardsAdmin"), c => c.SubProductID == ids.Ten);
-            Assert.Equal((ids.ProductID, 2, 20m, "http://localhost/ProductImages\\s.png"), (card.ProductID, card.NoOfTransactions, card.TotalAmount, card.Logo_Small));
+            Assert.Equal((ids.ProductID, 2, 20m, "http://localhost/ProductImages/s.png"), (card.ProductID, card.NoOfTransactions, card.TotalAmount, card.Logo_Small));
             var details = await client.GetFromJsonAsync<List<ViewTransactionDetailAdminResponse>>($"/api/Transaction/ViewTransactionDetailAdmin?productId={ids.ProductID}&subProductId={ids.Ten}");
             Assert.Equal(new[] { "Tara Buyer", "Tara Buyer" }, details.Select(d => d.UserName));
         }

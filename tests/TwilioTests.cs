@@ -16,7 +16,7 @@ namespace Jalrono.DashboardAPI.Tests
         [Fact]
         public async Task SendSmsLeavesTheMessageAtTwilioAndFailsWithoutANumber()
         {
-            var client = _api.CreateClient();
+            var client = await _api.SignedInClient(Guid.NewGuid());
             string text = "Code " + Guid.NewGuid();
             var sent = await ApiFixture.Post<StatusEntity>(client, "/api/Twilio/SendSms", new SendSmsEntity { ToNumber = "+15557654321", Message = text });
             Assert.True(sent.Success);
