@@ -19,12 +19,12 @@ namespace Jalrono.DashboardAPI.Controllers
     #endregion
     public class OrderController : BaseController
     {
-        private readonly IOrderRepository _IOrderRepository;
+        private readonly IOrderRepository _orderRepository;
         private readonly IConfiguration _configuration;
 
-        public OrderController(IOrderRepository IOrderRepository, IConfiguration configuration)
+        public OrderController(IOrderRepository orderRepository, IConfiguration configuration)
         {
-            _IOrderRepository = IOrderRepository;
+            _orderRepository = orderRepository;
             _configuration = configuration;
         }
 
@@ -35,12 +35,12 @@ namespace Jalrono.DashboardAPI.Controllers
             var OrderList = new List<AllOrderResponse>();
             try
             {
-                OrderList = _IOrderRepository.GetOrderList(alphabet, companyID);
+                OrderList = _orderRepository.GetOrderList(alphabet, companyID);
                 foreach (var item in OrderList)
                 {
-                    foreach (var ss in item.product)
+                    foreach (var product in item.product)
                     {
-                        ss.LogoPath = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "/" + ss.ProductLogo;
+                        product.LogoPath = _configuration.GetValue<string>("RxImages:GetProductImageUrl") + "/" + product.ProductLogo;
                     }
                 }
 
@@ -63,7 +63,7 @@ namespace Jalrono.DashboardAPI.Controllers
             var InvoiceList = new List<AllInvoiceList>();
             try
             {
-                InvoiceList = _IOrderRepository.GetInvoiceList(alphabet, companyID);
+                InvoiceList = _orderRepository.GetInvoiceList(alphabet, companyID);
 
             }
             catch (Exception e)

@@ -30,14 +30,14 @@ namespace Jalrono.DashboardAPI.Controllers
         /// <summary>
         /// Included all imported dependencies through dependency injection
         /// </summary>
-        /// <param name="pharmacyRepository"></param>
+        /// <param name="productRepository"></param>
         /// <param name="categoryRepository"></param>
         /// <param name="configuration"></param>
         /// <param name="hostingEnvironment"></param>
-        public ProductController(IProductRepository pharmacyRepository, ICategoryRepository categoryRepository,
+        public ProductController(IProductRepository productRepository, ICategoryRepository categoryRepository,
             IConfiguration configuration, IHostingEnvironment hostingEnvironment)
         {
-            _productRepository = pharmacyRepository;
+            _productRepository = productRepository;
             _categoryRepository = categoryRepository;
             _configuration = configuration;
             _hostingEnvironment = hostingEnvironment;
@@ -300,7 +300,7 @@ namespace Jalrono.DashboardAPI.Controllers
 
                 var imageType = "Product"; //don't change, should be this way only
 
-                var PharmacyImageFolderPath = Path.GetPathRoot(Environment.SystemDirectory) + _configuration.GetValue<string>("RxImages:ProductImages");
+                var ProductImageFolderPath = Path.GetPathRoot(Environment.SystemDirectory) + _configuration.GetValue<string>("RxImages:ProductImages");
 
                 var webRoot = this._hostingEnvironment.ContentRootPath;
 
@@ -314,16 +314,16 @@ namespace Jalrono.DashboardAPI.Controllers
                         status.Message = "Only image files can be uploaded";
                         return status;
                     }
-                    var extname = imageType + "_" + Guid.NewGuid().ToString("N") + extension;
+                    var fileName = imageType + "_" + Guid.NewGuid().ToString("N") + extension;
 
-                    var imagepath = Path.Combine(PharmacyImageFolderPath, extname);
+                    var imagepath = Path.Combine(ProductImageFolderPath, fileName);
                     using (FileStream fs = new FileStream(imagepath, FileMode.Create))
                     {
                         file.CopyTo(fs);
                     }
 
                     status.Success = true;
-                    status.Message = extname;
+                    status.Message = fileName;
                 }
             }
             catch (Exception ex)

@@ -28,16 +28,16 @@ namespace Jalrono.DashboardAPI.Controllers
             var result = new StatusEntity(false);
             
 
-            var _sendSmsEntity = new SendSmsEntity();
+            var smsEntity = new SendSmsEntity();
             try
             {
-                _sendSmsEntity.AccountSid = _configuration.GetValue<string>("Twilio:account_sid");
-                _sendSmsEntity.AuthToken = _configuration.GetValue<string>("Twilio:authToken");
-                _sendSmsEntity.Message = sendSmsEntity.Message;
-                _sendSmsEntity.From = _configuration.GetValue<string>("Twilio:fromNumber");
-                _sendSmsEntity.ToNumber = sendSmsEntity.ToNumber;
+                smsEntity.AccountSid = _configuration.GetValue<string>("Twilio:account_sid");
+                smsEntity.AuthToken = _configuration.GetValue<string>("Twilio:authToken");
+                smsEntity.Message = sendSmsEntity.Message;
+                smsEntity.From = _configuration.GetValue<string>("Twilio:fromNumber");
+                smsEntity.ToNumber = sendSmsEntity.ToNumber;
 
-                result = TwilioSms.SendSms(_sendSmsEntity);
+                result = TwilioSms.SendSms(smsEntity);
 
             }
             catch (ApiException exception)
