@@ -98,12 +98,10 @@ namespace Jalrono.DashboardAPI.Controllers
             try
             {
                 SendVerificationMailReq objSendMail = new SendVerificationMailReq();
-                string Password = value.Password;
                 value.Password = EncryptDecrypt.Base64EncodingMethod(value.Password);
                 objRes = _organisationRepository.CorporateSignUp(value);
                 if (objRes.Success)
                 {
-                    string EmailHtml = string.Empty;
                     objSendMail.ApiKey = _configuration.GetValue<string>("SendMail:SendGridKey");
                     objSendMail.UserID = objRes.UserID;
                     objSendMail.ToEmailID = objRes.EmailID;

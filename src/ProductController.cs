@@ -75,7 +75,6 @@ namespace Jalrono.DashboardAPI.Controllers
         [Route("GetCategorysByAll")]
         public async Task<List<CategoryResponse>> GetCategorysByAll()
         {
-            List<CategoryResponse> Response = new List<CategoryResponse>();
             try
             {
                 return _categoryRepository.GetCategorysByAll();
@@ -92,8 +91,6 @@ namespace Jalrono.DashboardAPI.Controllers
         [Route("GetCategoryByCategoryID")]
         public CategoryResponse GetCategoryByCategoryID(Guid CategoryID)
         {
-            CategoryResponse Response = new CategoryResponse();
-
             try
             {
                 return _categoryRepository.GetCategoryByCategoryID(CategoryID);
@@ -117,9 +114,6 @@ namespace Jalrono.DashboardAPI.Controllers
         [Route("AddandUpdateCategory")]
         public CategoryResponse AddandUpdateCategory([FromBody]CategoryRequest Category)
         {
-            CategoryResponse Response = new CategoryResponse();
-
-
             try
             {
                 Category.UserID = UserId;
@@ -173,8 +167,6 @@ namespace Jalrono.DashboardAPI.Controllers
         [Route("GetProductListByCategoryID")]
         public async Task<List<GetProductListResponse>> GetProductListByCategoryID(Guid categoryId, Guid excludeProductID)
         {
-            string str = MyHttpContext.AppBaseUrl;
-
             List<GetProductListResponse> lResponse;
 
             try
@@ -209,14 +201,12 @@ namespace Jalrono.DashboardAPI.Controllers
         {
             try
             {
-                List<AddProduct> lrequest = new List<AddProduct>();
-                lrequest = product.Products;
+                List<AddProduct> lrequest = product.Products;
                 foreach (var val in lrequest)
                 {
                     val.UserID = UserId;
                 }
-                StatusEntity<AddProduct> status = new StatusEntity<AddProduct>(false, "", null);
-                status = _productRepository.AddMultipleProducts(lrequest);
+                StatusEntity<AddProduct> status = _productRepository.AddMultipleProducts(lrequest);
 
                 return status;
             }
@@ -264,7 +254,6 @@ namespace Jalrono.DashboardAPI.Controllers
         public async Task<List<GetProductListResponse>> GetProductListByAll(Guid categoryId)
         {
             List<GetProductListResponse> lResponse;
-            string str = MyHttpContext.AppBaseUrl;
             try
             {
                 lResponse = _productRepository.GetProductListByAll(categoryId);
@@ -296,19 +285,13 @@ namespace Jalrono.DashboardAPI.Controllers
             {
                 var file = Request.Form.Files[0];
 
-                var baseUrl = MyHttpContext.AppBaseUrl;
-
                 var imageType = "Product"; //don't change, should be this way only
 
                 var ProductImageFolderPath = Path.GetPathRoot(Environment.SystemDirectory) + _configuration.GetValue<string>("RxImages:ProductImages");
 
-                var webRoot = this._hostingEnvironment.ContentRootPath;
-
-                var filepath = Path.Combine(webRoot);
-
                 if (file.Length > 0)
                 {
-                    var extension = Path.GetExtension(Path.Combine(filepath, file.FileName));  // If you need file type
+                    var extension = Path.GetExtension(file.FileName);  // If you need file type
                     if (Array.IndexOf(new[] { ".png", ".jpg", ".jpeg", ".gif", ".bmp", ".webp" }, extension.ToLowerInvariant()) < 0)
                     {
                         status.Message = "Only image files can be uploaded";
@@ -372,7 +355,6 @@ namespace Jalrono.DashboardAPI.Controllers
         [Route("GetSubProduct")]
         public async Task<List<GetSubProductListResponse>> GetSubProduct(Guid ProductID)
         {
-            List<GetSubProductListResponse> lResponse = new List<GetSubProductListResponse>();
             try
             {
                 return _productRepository.GetSubProduct(ProductID);
@@ -397,8 +379,7 @@ namespace Jalrono.DashboardAPI.Controllers
         [Route("AddSubProducts")]
         public async Task<StatusEntity> AddSubProducts([FromBody] AddSubProductList subproduct)
         {
-            List<AddSubProduct> lrequest = new List<AddSubProduct>();
-            lrequest = subproduct.SubProducts;
+            List<AddSubProduct> lrequest = subproduct.SubProducts;
             StatusEntity status = new StatusEntity(false, "");
             try
             {

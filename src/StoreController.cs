@@ -45,7 +45,6 @@ namespace Jalrono.DashboardAPI.Controllers
         public Entities.StoreEntity.StoreInsertResponse AddStoreLocationDetail(Entities.StoreEntity.StoreLocationDetailsRequest req)
         {
             var result = new Entities.StoreEntity.StoreInsertResponse();
-            var stores = new List<Entities.StoreEntity.StoreLocationDetailsRequest>();
             req.UserID = UserId;
             
 
@@ -66,7 +65,6 @@ namespace Jalrono.DashboardAPI.Controllers
         public Entities.StoreEntity.StoreInsertResponse EditStoreLocation(Entities.StoreEntity.StoreLocationDetailsRequest req)
         {
             var result = new Entities.StoreEntity.StoreInsertResponse();
-            var stores = new List<Entities.StoreEntity.StoreLocationDetailsRequest>();
             req.UserID = UserId;
 
             try
