@@ -4,7 +4,6 @@ using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Authorization;
-using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
@@ -23,7 +22,6 @@ namespace Jalrono.DashboardAPI.Controllers
         private readonly IProductRepository _productRepository;
         private readonly ICategoryRepository _categoryRepository;
         private readonly IConfiguration _configuration;
-        private IHostingEnvironment _hostingEnvironment;
         #endregion
 
         #region Constructor
@@ -33,14 +31,12 @@ namespace Jalrono.DashboardAPI.Controllers
         /// <param name="productRepository"></param>
         /// <param name="categoryRepository"></param>
         /// <param name="configuration"></param>
-        /// <param name="hostingEnvironment"></param>
         public ProductController(IProductRepository productRepository, ICategoryRepository categoryRepository,
-            IConfiguration configuration, IHostingEnvironment hostingEnvironment)
+            IConfiguration configuration)
         {
             _productRepository = productRepository;
             _categoryRepository = categoryRepository;
             _configuration = configuration;
-            _hostingEnvironment = hostingEnvironment;
         }
 
         #endregion
